@@ -73,6 +73,18 @@ namespace AS_DynamicCellSUpervisorData.Tests
         }
 
         [Fact]
+        public void ExampleLoadsPrintsAndWritesTheMachine()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Assert.Equal(0, Example.Program.Main(new[] { "sample.xml", file }));
+            string errdesc = "";
+            AS_StateMachine written = ImportExportHelper.ImportXmlFromFile(file, ref errdesc);
+            File.Delete(file);
+            Assert.Equal("PackingCell", written.Name);
+            Assert.Equal(1, Example.Program.Main(new[] { "missing.xml", file }));
+        }
+
+        [Fact]
         public void MachineBuiltInCodeRoundTrips()
         {
             AS_State idle = new AS_State("Idle", false, DCS_StateType.STARTUP);
