@@ -26,6 +26,7 @@ namespace AS_DynamicCellSUpervisorData
         /// </summary>
         public AS_ConnectionTrigger()
         {
+            TriggerType = DCS_TriggerType.CONNECTION;
             RequiredState = DCS_ConnectionState.CONNECTED;
         }
 

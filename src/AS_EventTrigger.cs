@@ -14,6 +14,7 @@ namespace AS_DynamicCellSUpervisorData
 
         public AS_EventTrigger() : base()
         {
+            TriggerType = DCS_TriggerType.EVENT;
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace AS_DynamicCellSUpervisorData
 
         public AS_State()
         {
-
+            _Stages = new List<AS_Stage>();
         }
         /// <summary>
         /// Constructor

@@ -85,6 +85,28 @@ namespace AS_DynamicCellSUpervisorData.Tests
         }
 
         [Fact]
+        public void MachineBuiltWithDefaultConstructorsRoundTrips()
+        {
+            AS_Transition tran = new AS_Transition { destinationName = "Only" };
+            tran.triggerList.Add(new AS_ConnectionTrigger { ConnectionName = "PLC" });
+            tran.triggerList.Add(new AS_EventTrigger { Event = new AS_Event("Go") });
+            AS_State state = new AS_State { Name = "Only" };
+            state.StageList.Add(new AS_TransitionStage(new List<AS_Transition> { tran }));
+            AS_StateMachine sm = new AS_StateMachine("M", "C1", "");
+            sm.StateList.Add(state);
+            sm.StateList.Add(new AS_State { Name = "Empty" });
+
+            string errdesc = "";
+            AS_StateMachine back = ImportExportHelper.ImportXmlFromString(ImportExportHelper.ExportXmlAsString(sm), ref errdesc);
+            Assert.Equal("", errdesc);
+            List<AS_Trigger> triggers = ((AS_TransitionStage)back.StateList[0].StageList[0]).TransitionList[0].triggerList;
+            Assert.Equal("PLC", Assert.IsType<AS_ConnectionTrigger>(triggers[0]).ConnectionName);
+            Assert.Equal("Go", Assert.IsType<AS_EventTrigger>(triggers[1]).EventName);
+            back.StateList[1].Reset();
+            Assert.Empty(back.StateList[1].StageList);
+        }
+
+        [Fact]
         public void MachineBuiltInCodeRoundTrips()
         {
             AS_State idle = new AS_State("Idle", false, DCS_StateType.STARTUP);
