@@ -57,9 +57,32 @@ namespace AS_DynamicCellSUpervisorData
             _StateList = stateList;
         }
 
+        /// <summary>
+        /// Links each transition to the state named by its destinationName.
+        /// Returns false when a destinationName names no state in this machine.
+        /// </summary>
         public bool UpdateAllElements()
         {
-            return false;
+            bool result = true;
+
+            foreach (AS_State state in StateList)
+            {
+                foreach (AS_Stage stage in state.StageList)
+                {
+                    if (stage.Type == DCS_StageType.TRANSITION)
+                    {
+                        foreach (AS_Transition tran in ((AS_TransitionStage)stage).TransitionList)
+                        {
+                            tran.destinationState = StateList.Find(s => s.Name == tran.destinationName);
+                            if (tran.destinationState == null)
+                            {
+                                result = false;
+                            }
+                        }
+                    }
+                }
+            }
+            return result;
         }
 
         /// Getter/Setter for the State Machine name.

@@ -35,6 +35,21 @@ namespace AS_DynamicCellSUpervisorData.Tests
             Assert.Equal(ImportExportHelper.ExportXmlAsString(sm), ImportExportHelper.ExportXmlAsString(fromString));
         }
 
+        [Fact]
+        public void UpdateAllElementsLinksTransitionsToTheirStates()
+        {
+            string errdesc = "";
+            AS_StateMachine sm = ImportExportHelper.ImportXmlFromFile("sample.xml", ref errdesc);
+            Assert.True(sm.UpdateAllElements());
+            AS_Transition tran = ((AS_TransitionStage)sm.StateList[0].StageList[1]).TransitionList[0];
+            Assert.Same(sm.StateList[1], tran.destinationState);
+
+            tran.destinationName = "Nowhere";
+            Assert.False(sm.UpdateAllElements());
+            Assert.Null(tran.destinationState);
+            Assert.Same(sm.StateList[2], ((AS_TransitionStage)sm.StateList[1].StageList[1]).TransitionList[0].destinationState);
+        }
+
         [Theory]
         [InlineData(" ", null, "invalid file specification")]
         [InlineData("missing.xml", null, "load file")]
