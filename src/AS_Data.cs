@@ -911,8 +911,8 @@ namespace AS_DynamicCellSUpervisorData
 
                 case DCS_DataType.DOUBLE:
                     double doubledata = 0;
-                    // Double.TryParse here uses the current culture.
-                    if (Double.TryParse(value, out doubledata) == false)
+                    // Parsed with the invariant culture that ExportXML writes.
+                    if (Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out doubledata) == false)
                     {
                         errdesc = "(" + GetObjectTypeName() + ") Bad / invalid data value for : " + node.Name
                     + " / " + this.Name;
@@ -922,10 +922,8 @@ namespace AS_DynamicCellSUpervisorData
                     break;
 
                 case DCS_DataType.INTEGER:
-                    int longdata = 0;
-                    // Parsed as Int32, so "3000000000" fails here even though IntData holds a
-                    // long.
-                    if (Int32.TryParse(value, out longdata) == false)
+                    long longdata = 0;
+                    if (Int64.TryParse(value, out longdata) == false)
                     {
                         errdesc = "(" + GetObjectTypeName() + ") Bad / invalid data value for : " + node.Name
                     + " / " + this.Name;

@@ -22,6 +22,29 @@ namespace AS_DynamicCellSUpervisorData.Tests
         }
 
         [Fact]
+        public void LargeIntegerAndDoubleRoundTripThroughXml()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                AS_State state = new AS_State("S");
+                state.StageList.Add(new AS_EntryStage(new List<AS_Data> { new AS_Data("Big", 3000000000L, DCS_DataObjectType.PLC), new AS_Data("Rate", 2.5, DCS_DataObjectType.PLC) }));
+                AS_StateMachine sm = new AS_StateMachine("M", "C1", "", new List<AS_State> { state });
+                string errdesc = "";
+                AS_StateMachine back = ImportExportHelper.ImportXmlFromString(ImportExportHelper.ExportXmlAsString(sm), ref errdesc);
+                Assert.Equal("", errdesc);
+                List<AS_Data> actions = ((AS_EntryStage)back.StateList[0].StageList[0]).ActionList;
+                Assert.Equal(3000000000L, actions[0].IntData);
+                Assert.Equal(2.5, actions[1].DoubleData);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void ArithmeticOperatorsChangeTheLeftOperand()
         {
             AS_Data i = new AS_Data(7L);
