@@ -34,7 +34,7 @@ namespace AS_DynamicCellSUpervisorData
         private string data = string.Empty;
 
         /// <summary>
-        /// Selects which typed view the operators, import and export use; the -, ==, &gt; and &lt;
+        /// Selects which typed view the operators, import and export use; the +, -, ==, &gt; and &lt;
         /// operators also overwrite it on an UNKNOWN left operand.
         /// </summary>
         protected DCS_DataType type;
@@ -303,7 +303,7 @@ namespace AS_DynamicCellSUpervisorData
         }
 
         /// <summary>
-        /// Read-only from outside, yet the -, ==, &gt; and &lt; operators can change it on their
+        /// Read-only from outside, yet the +, -, ==, &gt; and &lt; operators can change it on their
         /// left operand.
         /// </summary>
         public DCS_DataType Type
@@ -316,8 +316,8 @@ namespace AS_DynamicCellSUpervisorData
 
         /// <summary>
         /// Adds or appends into the left operand itself and returns it, so a + b changes a. Only
-        /// the left type matters, and unlike the other binary operators an UNKNOWN left type is not
-        /// replaced, so nothing changes. Example: INTEGER "7" + "5" sets the left text to "12";
+        /// the left type matters, after an UNKNOWN left operand takes the right operand's type as
+        /// in the other binary operators. Example: INTEGER "7" + "5" sets the left text to "12";
         /// STRING "ab" + "cd" gives "abcd".
         /// </summary>
         public static AS_Data operator +(AS_Data x, AS_Data y)
@@ -331,6 +331,9 @@ namespace AS_DynamicCellSUpervisorData
 
             if (x != null && y != null)
             {
+                if (y.Type != DCS_DataType.UNKNOWN && x.Type == DCS_DataType.UNKNOWN)
+                    x.type = y.type;
+
                 switch (x.type)
                 {
                     // Flags are not added; the left value comes back as it was.

@@ -61,6 +61,11 @@ namespace AS_DynamicCellSUpervisorData.Tests
             Assert.Equal(DCS_DataType.INTEGER, unknown.Type);
             Assert.Equal("7", unknown.StrData);
 
+            AS_Data plus = new AS_Data { StrData = "10" };
+            plus = plus + new AS_Data(3L);
+            Assert.Equal(DCS_DataType.INTEGER, plus.Type);
+            Assert.Equal("13", plus.StrData);
+
             AS_Data y = new AS_Data(1L);
             Assert.Same(y, null + y);
 
