@@ -162,7 +162,6 @@ namespace AS_DynamicCellSUpervisorData
                 if (attribute.Name == "Description")
                 {
                     _Description = attribute.Value;
-                    foundCellID = true;
                 }
             }
             if (!foundID)

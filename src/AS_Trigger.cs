@@ -178,7 +178,7 @@ namespace AS_DynamicCellSUpervisorData
             if (!attCon)
             {
                 errdesc = "(" + GetObjectTypeName() + ") " +
-                          "Name attribute not found : " + node.Name;
+                          "Condition attribute not found : " + node.Name;
                 return false;
             }
 

@@ -56,6 +56,8 @@ namespace AS_DynamicCellSUpervisorData.Tests
         [InlineData(null, " ", "noting to parse")]
         [InlineData(null, "<StateMachine", "Unable to parse XML : ")]
         [InlineData(null, "<StateMachine Id='0123456789abcdef0123456789abcdef' CellId='C1' />", "(AS_StateMachine) Name attribute not found")]
+        [InlineData(null, "<StateMachine Id='0123456789abcdef0123456789abcdef' Name='M' Description='D' />", "(AS_StateMachine) CellId attribute not found")]
+        [InlineData(null, "<StateMachine Id='0123456789abcdef0123456789abcdef' Name='M' CellId='C1'><State Id='0123456789abcdef0123456789abcdef' Name='S'><TransitionStage Id='0123456789abcdef0123456789abcdef'><TransitionList><Transition Id='0123456789abcdef0123456789abcdef'><TriggerList><ConnectionTrigger Id='0123456789abcdef0123456789abcdef' ConnectionName='P' RequiredState='CONNECTED' /></TriggerList></Transition></TransitionList></TransitionStage></State></StateMachine>", "(AS_ConnectionTrigger) Condition attribute not found")]
         [InlineData(null, "<Machine Id='0123456789abcdef0123456789abcdef' />", "(AS_StateMachine) Invalid node type")]
         [InlineData(null, "<StateMachine Id='0123456789abcdef0123456789abcdef' Name='M' CellId='C1'><Stage Id='0123456789abcdef0123456789abcdef' /></StateMachine>", "(AS_State) Invalid node type")]
         public void ImportErrorsAreReported(string file, string xml, string expected)
