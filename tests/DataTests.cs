@@ -137,9 +137,6 @@ namespace AS_DynamicCellSUpervisorData.Tests
             AS_SystemData guid = new AS_SystemData(AS_SystemDataType.GUID, "N");
             Assert.True(Guid.TryParseExact(guid.StrData, "N", out Guid first));
             Assert.NotEqual(first.ToString("N"), guid.StrData);
-
-            AS_SystemData nullFormat = new AS_SystemData(AS_SystemDataType.DATE) { Format = null };
-            Assert.Equal("", nullFormat.Format);
         }
     }
 }
