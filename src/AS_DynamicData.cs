@@ -449,7 +449,7 @@ namespace AS_DynamicCellSUpervisorData
 
             // Translate value string to data type
             double tempDbl;
-            int tempInt;
+            long tempInt;
             switch (Type)
             {
                 case DCS_DataType.BOOLEAN:
@@ -486,7 +486,7 @@ namespace AS_DynamicCellSUpervisorData
                     tempInt = 0;
 
                     // Verify we can convert value
-                    if (int.TryParse(valueString, out tempInt) == false)
+                    if (long.TryParse(valueString, out tempInt) == false)
                     {
                         // Signal error
                         errdesc = "(" + GetObjectTypeName() + ") Bad / invalid data value for : " + node.Name + " / " + Name;
@@ -498,6 +498,9 @@ namespace AS_DynamicCellSUpervisorData
                     break;
                 case DCS_DataType.LIST:
                     // No easy translation : no nothing
+                    break;
+                default:    // assume string
+                    StrData = valueString;
                     break;
             }
 

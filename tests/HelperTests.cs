@@ -137,6 +137,8 @@ namespace AS_DynamicCellSUpervisorData.Tests
             Assert.Equal(1234.5, dyn.DoubleData);
             Assert.Equal(DCS_DataObjectType.EVENT, dyn.ObjectType);
             Assert.Equal(AS_SystemDataType.GUID, Assert.IsType<AS_SystemData>(dyn.sourceData).SystemType);
+            Assert.Equal("Auto", ImportExportHelper.CreateDataObject(Node("<ActionData Name='M' ObjType='Plc' Action='ASSIGN' Id='" + Id + "' Type='STRING' Value='Auto' />"), ref errdesc).StrData);
+            Assert.Equal(3000000000L, ImportExportHelper.CreateDataObject(Node("<ActionData Name='T' ObjType='Plc' Action='ASSIGN' Id='" + Id + "' Type='INTEGER' Value='3000000000' />"), ref errdesc).IntData);
         }
     }
 }
