@@ -125,7 +125,7 @@ namespace AS_DynamicCellSUpervisorData
                         returnData = DateTime.Now.ToString(_format);
                         break;
                     case AS_SystemDataType.GUID:
-                        returnData = Guid.NewGuid().ToString(_format);
+                        returnData = Guid.NewGuid().ToString();
                         break;
                     case AS_SystemDataType.TIME:
                         returnData = DateTime.Now.ToString(_format);

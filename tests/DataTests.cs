@@ -134,9 +134,10 @@ namespace AS_DynamicCellSUpervisorData.Tests
             DateTime time = DateTime.ParseExact(new AS_SystemData(AS_SystemDataType.TIME, "yyyy-MM-dd HH:mm:ss").StrData, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
             Assert.InRange((DateTime.Now - time).TotalSeconds, -1, 5);
 
-            AS_SystemData guid = new AS_SystemData(AS_SystemDataType.GUID, "N");
-            Assert.True(Guid.TryParseExact(guid.StrData, "N", out Guid first));
-            Assert.NotEqual(first.ToString("N"), guid.StrData);
+            AS_SystemData guid = new AS_SystemData(AS_SystemDataType.GUID);
+            Assert.True(Guid.TryParse(guid.StrData, out Guid first));
+            Assert.True(Guid.TryParse(guid.StrData, out Guid second));
+            Assert.NotEqual(first, second);
         }
     }
 }
