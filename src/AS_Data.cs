@@ -1042,7 +1042,8 @@ namespace AS_DynamicCellSUpervisorData
             switch (this.Type)
             {
                 case DCS_DataType.BOOLEAN:
-                    attr.Value = ImportExportHelper.FormatBoolean(this.BoolData);
+                    // Read as ImportXML reads it, so empty text is written "False".
+                    attr.Value = ImportExportHelper.FormatBoolean(ImportExportHelper.ConvertToBool(this.data));
                     break;
 
                 case DCS_DataType.CHAR:

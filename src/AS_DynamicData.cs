@@ -210,7 +210,7 @@ namespace AS_DynamicCellSUpervisorData
             switch (Type)
             {
                 case DCS_DataType.BOOLEAN:
-                    attr.Value = ImportExportHelper.FormatBoolean(BoolData);
+                    attr.Value = ImportExportHelper.FormatBoolean(ImportExportHelper.ConvertToBool(StrData));
                     break;
                 case DCS_DataType.CHAR:
                     attr.Value = "";
@@ -220,7 +220,7 @@ namespace AS_DynamicCellSUpervisorData
                     attr.Value = DoubleData.ToString(CultureInfo.InvariantCulture);
                     break;
                 case DCS_DataType.INTEGER:
-                    attr.Value = DoubleData.ToString(CultureInfo.InvariantCulture);
+                    attr.Value = IntData.ToString(CultureInfo.InvariantCulture);
                     break;
                 case DCS_DataType.LIST:
                     // No easy translation : no nothing

@@ -29,7 +29,7 @@ namespace AS_DynamicCellSUpervisorData.Tests
             try
             {
                 AS_State state = new AS_State("S");
-                state.StageList.Add(new AS_EntryStage(new List<AS_Data> { new AS_Data("Big", 3000000000L, DCS_DataObjectType.PLC), new AS_Data("Rate", 2.5, DCS_DataObjectType.PLC) }));
+                state.StageList.Add(new AS_EntryStage(new List<AS_Data> { new AS_Data("Big", 3000000000L, DCS_DataObjectType.PLC), new AS_Data("Rate", 2.5, DCS_DataObjectType.PLC), new AS_DynamicData(new AS_Data("Ticks", 12345678901234567L, DCS_DataObjectType.PLC), DCS_DataAction.INCREMENT) }));
                 AS_StateMachine sm = new AS_StateMachine("M", "C1", "", new List<AS_State> { state });
                 string errdesc = "";
                 AS_StateMachine back = ImportExportHelper.ImportXmlFromString(ImportExportHelper.ExportXmlAsString(sm), ref errdesc);
@@ -37,6 +37,7 @@ namespace AS_DynamicCellSUpervisorData.Tests
                 List<AS_Data> actions = ((AS_EntryStage)back.StateList[0].StageList[0]).ActionList;
                 Assert.Equal(3000000000L, actions[0].IntData);
                 Assert.Equal(2.5, actions[1].DoubleData);
+                Assert.Equal(12345678901234567L, actions[2].IntData);
             }
             finally
             {

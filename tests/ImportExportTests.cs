@@ -130,10 +130,10 @@ namespace AS_DynamicCellSUpervisorData.Tests
             idle.Comments = "first";
             AS_DataTrigger dataTrigger = new AS_DataTrigger(new AS_Data("Count", 5L, DCS_DataObjectType.PLC), new AS_Data(5L), DCS_TriggerCondition.EQ);
             AS_EventTrigger evtTrigger = new AS_EventTrigger("Go", "HMI", false, new AS_DataTrigger(new AS_Data("Flag", true, DCS_DataObjectType.PLC), new AS_Data(true), DCS_TriggerCondition.EQ));
-            List<AS_Data> actions = new List<AS_Data> { new AS_DynamicData(new AS_Data("Count", 0L, DCS_DataObjectType.PLC), new AS_Data(2L), DCS_DataAction.PLUS_EQ) };
+            List<AS_Data> actions = new List<AS_Data> { new AS_DynamicData(new AS_Data("Count", 0L, DCS_DataObjectType.PLC), new AS_Data(2L), DCS_DataAction.PLUS_EQ), new AS_DynamicData(new AS_Data("Ready", DCS_DataType.BOOLEAN, DCS_DataObjectType.PLC), DCS_DataAction.ASSIGN) };
             AS_Transition tran = new AS_Transition("Busy", new List<AS_Trigger> { dataTrigger, evtTrigger, new AS_ConnectionTrigger("PLC", DCS_ConnectionState.INITIALIZED) }, actions);
             tran.IsDisabled = true;
-            idle.StageList.Add(new AS_EntryStage(new List<AS_Data> { new AS_Data("Letter", 'q', DCS_DataObjectType.CONFIG), new AS_SystemData(AS_SystemDataType.TIME, "HHmm") }));
+            idle.StageList.Add(new AS_EntryStage(new List<AS_Data> { new AS_Data("Letter", 'q', DCS_DataObjectType.CONFIG), new AS_SystemData(AS_SystemDataType.TIME, "HHmm"), new AS_Data("Ready", DCS_DataType.BOOLEAN, DCS_DataObjectType.PLC) }));
             idle.StageList.Add(new AS_TransitionStage(new List<AS_Transition> { tran }));
             AS_StateMachine sm = new AS_StateMachine("Built", "C7", "in code", new List<AS_State> { idle, new AS_State("Busy", DCS_StateType.BACKGROUND) });
 
@@ -150,6 +150,7 @@ namespace AS_DynamicCellSUpervisorData.Tests
             Assert.Equal('q', entry.ActionList[0].CharData);
             Assert.Equal(DCS_DataObjectType.CONFIG, entry.ActionList[0].ObjectType);
             Assert.Equal("HHmm", Assert.IsType<AS_SystemData>(entry.ActionList[1]).Format);
+            Assert.False(entry.ActionList[2].BoolData);
 
             AS_Transition t = ((AS_TransitionStage)state.StageList[1]).TransitionList[0];
             Assert.True(t.IsDisabled);
@@ -163,6 +164,7 @@ namespace AS_DynamicCellSUpervisorData.Tests
             AS_DynamicData action = Assert.IsType<AS_DynamicData>(t.actionList[0]);
             Assert.Equal(DCS_DataAction.PLUS_EQ, action.Action);
             Assert.Equal(2, action.sourceData.IntData);
+            Assert.False(t.actionList[1].BoolData);
         }
     }
 }
