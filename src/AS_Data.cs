@@ -552,11 +552,12 @@ namespace AS_DynamicCellSUpervisorData
         }        
 
         /// <summary>
-        /// Delegates to == after the cast; a null argument compares as unequal to this instance.
+        /// Delegates to == after the cast; a null argument, or one that is not an AS_Data, compares
+        /// as unequal to this instance.
         /// </summary>
         public override bool Equals(object x)
         {
-            return (this==(AS_Data)x);
+            return (this==(x as AS_Data));
         }
 
         public override int GetHashCode()

@@ -164,6 +164,18 @@ namespace AS_DynamicCellSUpervisorData
                     valueNode = mainNode.ChildNodes[0];
                     tmpObj = ImportExportHelper.CreateDataObject(valueNode,
                                                                  ref errdesc);
+
+                    if (tmpObj == null)
+                    {
+                        if (errdesc == "")
+                        {
+                            errdesc = "(" + GetObjectTypeName() + ") " +
+                                      "Data is required for the Source attribute : " +
+                                      node.Name;
+                        }
+                        return false;
+                    }
+
                     SrcData = tmpObj;
                 }
 

@@ -353,6 +353,10 @@ namespace AS_DynamicCellSUpervisorData
                 {
                     IsDisabled = ImportExportHelper.ConvertToBool(attr.Value);
                 }
+                if (attr.Name == "IsEditable")
+                {
+                    IsEditable = ImportExportHelper.ConvertToBool(attr.Value);
+                }
             }
 
             // Verify attribute - Name - was found
@@ -544,6 +548,11 @@ namespace AS_DynamicCellSUpervisorData
                 {
                     // Extract AS_Data object from node 
                     sourceData = ImportExportHelper.CreateDataObject(srcNode, ref errdesc);
+                    if (sourceData == (AS_Data)null)
+                    {
+                        // Pass error to calling object
+                        return false;
+                    }
 
                     // Verify a AS_Data object was exctract properly
                     break;

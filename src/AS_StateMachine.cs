@@ -218,6 +218,13 @@ namespace AS_DynamicCellSUpervisorData
             childNode = node.ChildNodes[0];
             while (childNode != null)
             {
+                // Comments and other non-element nodes hold no state
+                if (childNode.NodeType != XmlNodeType.Element)
+                {
+                    childNode = childNode.NextSibling;
+                    continue;
+                }
+
                 // State is next
                 state = new AS_State();
                 if( !state.ImportXML(childNode, ref errdesc))
