@@ -708,11 +708,11 @@ namespace AS_DynamicCellSUpervisorData
         {            
             XmlAttribute attr = null;
             // The provide flags record whether an attribute appeared at all, as distinct from
-            // appearing with an empty value; isEditableprovide tracks the ObjType attribute.
+            // appearing with an empty value.
             bool typeprovide = false;
             bool isidprovide = false;
             bool isnameprovide = false;
-            bool isEditableprovide = false;
+            bool isobjtypeprovide = false;
             string value = "";
             string strId = "";
             string strType = "";
@@ -762,7 +762,7 @@ namespace AS_DynamicCellSUpervisorData
 
                 if (attr.Name == "ObjType")
                 {
-                    isEditableprovide = true;
+                    isobjtypeprovide = true;
                     strObjType = attr.Value;
                 }
 
@@ -817,7 +817,7 @@ namespace AS_DynamicCellSUpervisorData
                 // Events carry no ObjType, Type, IsEditable or IsDisabled attributes.
                 if ((this.ObjectType != DCS_DataObjectType.EVENT))
                 {
-                    if (false == isEditableprovide)
+                    if (false == isobjtypeprovide)
                     {
                         errdesc = "(" + GetObjectTypeName() + ") ObjType attribute not found : " + node.Name;
                         return (false);
