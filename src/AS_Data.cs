@@ -939,7 +939,7 @@ namespace AS_DynamicCellSUpervisorData
                 case DCS_DataType.LIST:
 
                     // Each child node, whatever its node type, goes to
-                    // ImportExportHelper.CreateDataObject; a result that is not an AS_Data stops
+                    // ImportExportHelper.CreateDataObject; a null result stops
                     // the import with false and keeps the children added so far. An element with
                     // no children leaves DataList null, and a second import appends to the
                     // existing list.
@@ -951,7 +951,7 @@ namespace AS_DynamicCellSUpervisorData
                             XmlNode curXmlNode;                           
                             for (curXmlNode = node.ChildNodes[0]; curXmlNode != null; curXmlNode = curXmlNode.NextSibling)
                             {
-                                AS_Data curData = ImportExportHelper.CreateDataObject(curXmlNode, ref errdesc) as AS_Data;
+                                AS_Data curData = ImportExportHelper.CreateDataObject(curXmlNode, ref errdesc);
                                 if (curData == null)
                                     return false;
 

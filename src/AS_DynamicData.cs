@@ -84,19 +84,19 @@ namespace AS_DynamicCellSUpervisorData
             switch (Action)
             {
                 case DCS_DataAction.ASSIGN:
-                    if ((AS_Data)null != sourceData)
+                    if (null != sourceData)
                     {
                         DestVar.StrData = sourceData.StrData;
                     }
                     break;
                 case DCS_DataAction.MINUS_EQ:
-                    if ((AS_Data)null != sourceData)
+                    if (null != sourceData)
                     {
                         DestVar -= sourceData;
                     }
                     break;
                 case DCS_DataAction.PLUS_EQ:
-                    if ((AS_Data)null != sourceData)
+                    if (null != sourceData)
                     {
                         DestVar += sourceData;
                     }
@@ -243,7 +243,7 @@ namespace AS_DynamicCellSUpervisorData
 
             // Add additional information if source 
             // data object is defined
-            if (sourceData != (AS_Data)null)
+            if (sourceData != null)
             {
                 // Create node for source data
                 srcNode = doc.CreateElement("Source");
@@ -535,7 +535,7 @@ namespace AS_DynamicCellSUpervisorData
 
                     // Extract AS_Data object from node 
                     sourceData = ImportExportHelper.CreateDataObject(dataNode, ref errdesc);
-                    if(sourceData == (AS_Data)null)
+                    if(sourceData == null)
                     {
                         // Pass error to calling object                        
                         return false;
@@ -548,7 +548,7 @@ namespace AS_DynamicCellSUpervisorData
                 {
                     // Extract AS_Data object from node 
                     sourceData = ImportExportHelper.CreateDataObject(srcNode, ref errdesc);
-                    if (sourceData == (AS_Data)null)
+                    if (sourceData == null)
                     {
                         // Pass error to calling object
                         return false;
