@@ -121,12 +121,7 @@ namespace AS_DynamicCellSUpervisorData
         /// <returns></returns>
         public override string ToString()
         {
-            // Initialize values
-            string item;
-
-            item = "AS_DynamicData Item: " + Name;
-
-            return item;
+            return "AS_DynamicData Item: " + Name;
         }
 
         /// <summary>

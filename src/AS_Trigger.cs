@@ -14,8 +14,7 @@ namespace AS_DynamicCellSUpervisorData
 
         public virtual bool Evaluate()
         {
-            bool result = false;
-            return result;
+            return false;
         }
 
         public AS_Data DestData

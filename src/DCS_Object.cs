@@ -26,9 +26,7 @@ namespace AS_DynamicCellSUpervisorData
 
         public XmlNode ExportXML(XmlDocument doc)
         {
-            XmlNode outNode = null;
-
-            return outNode;
+            return null;
         }
     }
 }

@@ -503,7 +503,6 @@ namespace AS_DynamicCellSUpervisorData
             // Initialize values
             XmlDocument doc = new XmlDocument();
             XmlNode basenode = null;
-            string Xmlstr = "";
 
             // Get state machine as xmlnode 
             basenode = sm.ExportXML(doc);
@@ -511,11 +510,8 @@ namespace AS_DynamicCellSUpervisorData
             // Attach base node to doocument
             doc.AppendChild(basenode);
 
-            // Write XML document as string 
-            Xmlstr = doc.OuterXml;
-
-            // Return the string 
-            return Xmlstr;
+            // Return XML document as string 
+            return doc.OuterXml;
         }
 
         /// <summary>
